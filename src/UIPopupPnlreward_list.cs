@@ -1,0 +1,5 @@
+/// <summary>
+/// Last week's winners.
+/// </summary>
+public class UIPopupPnlreward_list : UIPopupCredit {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// The settings shown from the start menu.
+/// </summary>
+public class UIPopupSetup : UIPopupCredit {
+}

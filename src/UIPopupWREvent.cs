@@ -1,0 +1,5 @@
+/// <summary>
+/// The event list.
+/// </summary>
+public class UIPopupWREvent : UIPopupCredit {
+}
