@@ -11,7 +11,12 @@ public abstract class Scene
 	protected Scene()
 	{
 		Engine.Reset();
-		// The game's singletons go with the old start.
+		Restart();
+	}
+
+	/// <summary>Drops the game's singletons, as a new start of the game keeping PlayerPrefs.</summary>
+	protected static void Restart()
+	{
 		foreach (Type t in typeof(LoadScene).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
 				if (f.FieldType == t) f.SetValue(null, null);
@@ -25,6 +30,25 @@ public abstract class Scene
 	}
 
 	protected static void Click(Component c) { Engine.Click(c.gameObject); }
+
+	/// <summary>The lobby's UIManager with its lobby and play panels and a coin viewer.</summary>
+	protected static UIManager Lobby()
+	{
+		UIManager ui = Add<UIManager>("UIManager");
+		ui.pnlLobby = new GameObject("lobby");
+		ui.pnlPlay = new GameObject("play");
+		ui.pnlPlay.SetActive(false);
+		ui.moneyViewers.Add(Viewer(false));
+		return ui;
+	}
+
+	protected static UIMoneyViewer Viewer(bool isGold)
+	{
+		UIMoneyViewer viewer = Add<UIMoneyViewer>(isGold ? "gold" : "money");
+		viewer.lblValue = Add<UILabel>("value", viewer);
+		viewer.isGold = isGold;
+		return viewer;
+	}
 }
 
 /// <summary>An owner that calls a part each frame, as the game's own scripts do.</summary>
