@@ -269,6 +269,8 @@ namespace UnityEngine
 	{
 		public string name;
 		public float length;
+		/// <summary>The objects the clip shows or hides when it plays, as its curves of their active state would.</summary>
+		public readonly Dictionary<GameObject, bool> activeCurves = new Dictionary<GameObject, bool>();
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
@@ -291,6 +293,7 @@ namespace UnityEngine
 			if (c == null) return false;
 			playing = c;
 			playedAt = Time.time;
+			foreach (KeyValuePair<GameObject, bool> curve in c.activeCurves) curve.Key.SetActive(curve.Value);
 			return true;
 		}
 	}
