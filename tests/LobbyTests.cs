@@ -7,31 +7,6 @@ public class LobbyTests : Scene
 
 	public LobbyTests() { ui = Lobby(); }
 
-	private UIPopupEtc Etc()
-	{
-		UIPopupEtc etc = Add<UIPopupEtc>("etc");
-		etc.cbxCateOptions = Add<UICheckbox>("options", etc);
-		etc.cbxCateRecords = Add<UICheckbox>("records", etc);
-		etc.btnEvent = Add<UIButton>("event", etc);
-		etc.btnOpenCredit = Add<UIButton>("credit", etc);
-		etc.popupCredit = Add<UIPopupCredit>("credit popup");
-		etc.popupCredit.btnClose = Add<UIButton>("close", etc.popupCredit);
-		etc.popupCredit.gameObject.SetActive(false);
-		etc.cbxOptionSound = Add<UICheckbox>("sound", etc);
-		etc.cbxOptionMusic = Add<UICheckbox>("music", etc);
-		etc.cbxOptionPerformanceLevel = Add<UICheckbox>("performance", etc);
-		etc.lblSystemInfo = Add<UILabel>("info", etc);
-		etc.pnlCateOptions = new GameObject("options panel");
-		etc.pnlCateRecords = new GameObject("records panel");
-		etc.lblScore = Add<UILabel>("score", etc);
-		etc.lblScoreSub = Add<UILabel>("score sub", etc);
-		etc.lblDistance = Add<UILabel>("distance", etc);
-		etc.lblPlayCount = Add<UILabel>("play count", etc);
-		etc.lblGetMoney = Add<UILabel>("get money", etc);
-		etc.gameObject.SetActive(false);
-		return etc;
-	}
-
 	[Fact]
 	public void J10_SettingsAreKeptAndRecordsShown()
 	{

@@ -49,6 +49,64 @@ public abstract class Scene
 		viewer.isGold = isGold;
 		return viewer;
 	}
+
+	protected static UIPopupEtc Etc()
+	{
+		UIPopupEtc etc = Add<UIPopupEtc>("etc");
+		etc.cbxCateOptions = Add<UICheckbox>("options", etc);
+		etc.cbxCateRecords = Add<UICheckbox>("records", etc);
+		etc.btnEvent = Add<UIButton>("event", etc);
+		etc.btnOpenCredit = Add<UIButton>("credit", etc);
+		etc.popupCredit = Add<UIPopupCredit>("credit popup");
+		etc.popupCredit.btnClose = Add<UIButton>("close", etc.popupCredit);
+		etc.popupCredit.gameObject.SetActive(false);
+		etc.cbxOptionSound = Add<UICheckbox>("sound", etc);
+		etc.cbxOptionMusic = Add<UICheckbox>("music", etc);
+		etc.cbxOptionPerformanceLevel = Add<UICheckbox>("performance", etc);
+		etc.lblSystemInfo = Add<UILabel>("info", etc);
+		etc.pnlCateOptions = new GameObject("options panel");
+		etc.pnlCateRecords = new GameObject("records panel");
+		etc.lblScore = Add<UILabel>("score", etc);
+		etc.lblScoreSub = Add<UILabel>("score sub", etc);
+		etc.lblDistance = Add<UILabel>("distance", etc);
+		etc.lblPlayCount = Add<UILabel>("play count", etc);
+		etc.lblGetMoney = Add<UILabel>("get money", etc);
+		etc.gameObject.SetActive(false);
+		return etc;
+	}
+
+	protected static DecoSprite Deco(string name, Component parent)
+	{
+		DecoSprite deco = Add<DecoSprite>(name, parent);
+		deco.ani = Add<tk2dAnimatedSprite>("ani", deco);
+		return deco;
+	}
+
+	protected static CharacterPerview Perview()
+	{
+		CharacterPerview p = Add<CharacterPerview>("preview");
+		p.displayPlayer = Add<Player>("player", p);
+		p.displayPlayer.ani = Add<tk2dAnimatedSprite>("ani", p.displayPlayer);
+		p.displayPlayer.deco0 = Deco("deco0", p.displayPlayer);
+		p.displayVehicle = Add<Vehicle>("vehicle", p);
+		p.displayVehicle.ani = Add<tk2dAnimatedSprite>("ani", p.displayVehicle);
+		p.displayVehicle.wing = Deco("wing", p.displayVehicle);
+		p.displayVehicle.decowing = Deco("decowing", p.displayVehicle);
+		for (int i = 0; i < 3; i++) p.displayVehicle.decos[i] = Deco("deco" + i, p.displayVehicle);
+		p.displayPetLand = Add<PetLand>("land pet", p);
+		p.displayPetLand.ani = Add<tk2dAnimatedSprite>("ani", p.displayPetLand);
+		p.displayPetSky = Add<PetSky>("sky pet", p);
+		p.displayPetSky.ani = Add<tk2dAnimatedSprite>("ani", p.displayPetSky);
+		Animation flight = p.displayPetSky.gameObject.AddComponent<Animation>();
+		flight.AddClip(new AnimationClip("pet_sky", 1f), "pet_sky");
+		flight.AddClip(new AnimationClip("stop", 1f), "stop");
+		p.pnlRuneStone = Add<UISprite>("rune", p);
+		p.pnlRuneStoneBack = Add<UISprite>("rune back", p);
+		return p;
+	}
+
+	/// <summary>The library an animated sprite was given, by the code it was made for.</summary>
+	protected static string Library(tk2dAnimatedSprite ani) { return ani.anim == null ? null : ani.anim.gameObject.name; }
 }
 
 /// <summary>An owner that calls a part each frame, as the game's own scripts do.</summary>
