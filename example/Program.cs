@@ -54,8 +54,7 @@ public static class Program
 				Engine.PressKey(KeyCode.Escape);
 			else
 			{
-				UIButton[] buttons = { menu.btnStartGame, menu.btnSetup, menu.btnAboutGame, menu.btnExitGame, menu.btnMoreGame };
-				UIButton button = Array.Find(buttons, b => b.gameObject.name == args[i]);
+				UIButton button = Array.Find(Buttons(), b => b.gameObject.name == args[i]);
 				if (button == null)
 				{
 					Console.WriteLine("no button " + args[i]);
@@ -74,7 +73,7 @@ public static class Program
 		{
 			Engine.Frame();
 			List<string> shown = new List<string>();
-			foreach (UIButton b in new[] { menu.btnStartGame, menu.btnSetup, menu.btnAboutGame, menu.btnExitGame, menu.btnMoreGame })
+			foreach (UIButton b in Buttons())
 				if (b.gameObject.activeSelf) shown.Add(b.gameObject.name);
 			List<string> open = popups.FindAll(p => p.activeSelf).ConvertAll(p => p.name);
 			List<string> android = AndroidJavaObject.calls.GetRange(androidShown, AndroidJavaObject.calls.Count - androidShown);
@@ -86,6 +85,8 @@ public static class Program
 		}
 		while (menu.loadingProgress.gameObject.activeSelf && Application.loadedLevelName == string.Empty);
 	}
+
+	private static UIButton[] Buttons() { return new[] { menu.btnStartGame, menu.btnSetup, menu.btnAboutGame, menu.btnExitGame, menu.btnMoreGame }; }
 
 	private static string Join(List<string> items) { return items.Count == 0 ? "-" : string.Join(", ", items); }
 }

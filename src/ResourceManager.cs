@@ -37,10 +37,9 @@ public class ResourceManager {
 	}
 	
 	public void GetRunnerDecoSprite(string code, int index, tk2dAnimatedSprite ani, bool isAsync) {
-		ani.anim = GetLibrary(code);
+		GetRunnerSprite(code, ani, "run", isAsync);
 		if(ani.anim != null) {
 			ani.anim.gameObject.name = code + "_deco" + index;
 		}
-		ani.Play("run");
 	}
 }
