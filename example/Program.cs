@@ -1,7 +1,8 @@
 // The start: does the host's part for the start menu (LoadScene) and no more. It builds the menu
 // as the scene would, saves the channel, calls LoadConnect, then presses the buttons named by the
-// further arguments and runs frames, printing what the menu shows after each.
-// dotnet run --project example -- CHANNEL [start|setup|about|exit|more|back]...
+// further arguments (ok is the exit popup's OK, close the open popup's close button) and runs frames,
+// printing what the menu shows after each.
+// dotnet run --project example -- CHANNEL [start|setup|about|exit|more|ok|close|back]...
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -54,7 +55,10 @@ public static class Program
 				Engine.PressKey(KeyCode.Escape);
 			else
 			{
-				UIButton button = Array.Find(Buttons(), b => b.gameObject.name == args[i]);
+				GameObject open = popups.Find(p => p.activeSelf);
+				UIButton button = args[i] == "ok" ? menu.popupGameExit.btnOK
+					: args[i] == "close" ? (open == null ? null : open.GetComponent<UIPopupCredit>().btnClose)
+					: Array.Find(Buttons(), b => b.gameObject.name == args[i]);
 				if (button == null)
 				{
 					Console.WriteLine("no button " + args[i]);
