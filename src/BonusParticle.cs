@@ -22,6 +22,8 @@ public class BonusParticle : MonoBehaviour
 	/// </summary>
 	public void StartEffect( float startX_p, float startY_p, float delayTime_p )
 	{
+		// A reused particle drops the pending park of its last effect.
+		CancelInvoke( "RemoveFromScreen" );
 		// With trail time at 0, the jump to the start point leaves no streak.
 		trailRenderer.time = 0;
 		_bonusEffectVector.x = startX_p;

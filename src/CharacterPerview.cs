@@ -224,8 +224,7 @@ public class CharacterPerview : MonoBehaviour
 				displayPlayer.deco0.gameObject.SetActive(false);
 			}
 
-			// Positions come from PlayerInfo's current vehicle, not from _vehicle.
-			displayPlayer.SetVehiclePositions(playerInfo.vehicle);
+			displayPlayer.SetVehiclePositions(_vehicle);
 
 			// vehicle wing, decowing
 			displayVehicle.SetPreLoad();

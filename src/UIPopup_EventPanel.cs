@@ -115,7 +115,7 @@ public class UIPopup_EventPanel : MonoBehaviour
 			Reward2.PropOBJ.SetActive(false);
 
 			PlayerInfo player_z = PlayerInfo.GetInstance();
-			player_z.money += 20000;
+			player_z.money += 10000;
 			player_z.SaveLocalDatas();
 			UIManager.GetInstance().RefreshMyMoneyAndGold();
 			UINewShopItemSlot.GetInstance().RefreshItemNumberAndCheckBox(true);
@@ -132,8 +132,6 @@ public class UIPopup_EventPanel : MonoBehaviour
 			player_w.SaveLocalDatas();
 			player_w.reserveluckyPotion = "DoubleScore";
 			player_w.BuyLockyPotionItemRhino(2 , false);
-			PlayerInfo.GetInstance().reserveluckyPotion = "DoubleScore";
-			PlayerInfo.GetInstance().BuyLockyPotionItemRhino(2, false);
 			PlayerInfo.GetInstance().BuyItem(0, 2 , 0, 0);
 			PlayerInfo.GetInstance().BuyItem(1, 2 , 0, 0);
 			PlayerInfo.GetInstance().BuyItem(3, 2 , 0, 0);
@@ -142,9 +140,9 @@ public class UIPopup_EventPanel : MonoBehaviour
 		}
 
 		// For any code, including ones with no branch, this hides the claim button and records
-		// completion.
+		// this event's reward as claimed.
 		Real_reward.SetActive(false);
-		PlayerPrefs.SetInt("event_Complete", 1);
+		PlayerPrefs.SetInt("event_Complete", NewEvent.GetInstance().New_ano);
 	}
 
 	public void OnPnlrewardlist(GameObject go)				// 우승자 명단
@@ -196,9 +194,13 @@ public class UIPopup_EventPanel : MonoBehaviour
 		}
 		Notice_Version_Time.text = NewEvent.GetInstance().verTime + "  " + Versionnumber;
 
-		// The button shows for codes 1 to 5 (physical) and 6 to 100 (virtual). Zero, negative or
-		// above 100 hides it.
-		if(NewEvent.GetInstance().isreward <= 5 && NewEvent.GetInstance().isreward > 0)
+		// Until this event's reward is claimed, the button shows for codes 1 to 5 (physical) and
+		// 6 to 100 (virtual). Zero, negative or above 100 hides it.
+		if(PlayerPrefs.GetInt("event_Complete") == NewEvent.GetInstance().New_ano)
+		{
+			Real_reward.SetActive(false);
+		}
+		else if(NewEvent.GetInstance().isreward <= 5 && NewEvent.GetInstance().isreward > 0)
 		{
 			Real_reward.SetActive(true);
 			RewardBntImage.spriteName = "hongdongjiangli1";

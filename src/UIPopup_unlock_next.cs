@@ -55,16 +55,16 @@ public class UIPopup_unlock_next : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Rewards the map after mapSelect. Here the arrays start at map 1, so mapSelect 2 gives map 3
-	/// and entry 2.
+	/// Rewards the map after mapSelect. As in Open, the arrays start at map 2, so mapSelect 2 gives
+	/// map 3 and entry 1.
 	/// </summary>
 	public void RewardOpen()
 	{
 		gameObject.SetActive(true);
 		int MapSelect = PlayerPrefs.GetInt("mapSelect") + 1;
 		MapID.spriteName = "map_" + MapSelect;
-		Next_Prompt.text = prompt[MapSelect - 1];
-		Next_Money.text =  "+" + Money[MapSelect - 1];
+		Next_Prompt.text = prompt[MapSelect - 2];
+		Next_Money.text =  "+" + Money[MapSelect - 2];
 		int AddGoldNum = 0;	int.TryParse(Next_Money.text, out AddGoldNum);
 		PlayerInfo player = PlayerInfo.GetInstance();
 		player.money += AddGoldNum;

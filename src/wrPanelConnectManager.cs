@@ -149,8 +149,20 @@ public class wrPanelConnectManager : MonoBehaviour {
             CreateFile(Application.persistentDataPath, "rankcache.txt", www.text);
             // The raw reply is cached before it is parsed, so a reply that fails to parse as JSON
             // is still written to the file.
-            JsonData jd_fromWeb = JsonMapper.ToObject(www.text);
-            string result = jd_fromWeb["result"].ToString();
+            JsonData jd_fromWeb;
+            string result;
+            try {
+                jd_fromWeb = JsonMapper.ToObject(www.text);
+                result = jd_fromWeb["result"].ToString();
+            }
+            catch (System.Exception) {
+                // A reply that is not JSON or has no result is a data error.
+                connectErr.SetActive(true);
+                wrPanel.SetActive(false);
+                errText.text = NET_STATUS_ERROR;
+                netLoadingPanel.SetActive(false);
+                yield break;
+            }
             // "1" is the only result that shows the ranking; any other value keeps the message
             // panel and leaves the ranking panel as it was.
             if(result == "1")//页面加载

@@ -19,7 +19,7 @@ namespace UnityEngine
 
 		private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		private static readonly List<Routine> routines = new List<Routine>();
-		private static readonly List<KeyValuePair<float, Action>> invokes = new List<KeyValuePair<float, Action>>();
+		private static readonly List<(float time, MonoBehaviour owner, string name)> invokes = new List<(float, MonoBehaviour, string)>();
 		private static int frameCount;
 
 		internal static void Register(MonoBehaviour m)
@@ -43,7 +43,12 @@ namespace UnityEngine
 
 		internal static void Invoke(MonoBehaviour m, string methodName, float time)
 		{
-			invokes.Add(new KeyValuePair<float, Action>(Time.time + time, () => Send(m, methodName)));
+			invokes.Add((Time.time + time, m, methodName));
+		}
+
+		internal static void CancelInvoke(MonoBehaviour m, string methodName)
+		{
+			invokes.RemoveAll(i => i.owner == m && i.name == methodName);
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour m, IEnumerator body)
@@ -82,10 +87,10 @@ namespace UnityEngine
 				op.Step();
 				if (op.isDone) Application.loading.Remove(op);
 			}
-			foreach (KeyValuePair<float, Action> due in invokes.FindAll(i => i.Key <= Time.time + 0.0001f))
+			foreach (var due in invokes.FindAll(i => i.time <= Time.time + 0.0001f))
 			{
 				invokes.Remove(due);
-				due.Value();
+				Send(due.owner, due.name);
 			}
 			foreach (Routine r in routines.ToArray())
 			{

@@ -126,7 +126,8 @@ public class LobbyTests : Scene
 
 		PlayerPrefs.SetInt("mapSelect", 2);
 		next.RewardOpen();
-		Assert.Equal(700, PlayerPrefs.GetInt("money"));
+		Assert.Equal("map 3", next.Next_Prompt.text);
+		Assert.Equal(600, PlayerPrefs.GetInt("money"));
 
 		Click(next.NextButton);
 		Assert.Equal(3, PlayerPrefs.GetInt("mapSelect"));

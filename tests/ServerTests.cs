@@ -147,6 +147,10 @@ public class ServerTests : Scene, IDisposable
 		Assert.Equal("服务器大叔在打瞌睡,\n请重试...", c.errText.text);
 		Assert.False(c.wrPanel.activeSelf);
 
+		c = Fetch("busy");
+		Assert.Equal("服务器数据错误", c.errText.text);
+		Assert.False(c.netLoadingPanel.activeSelf);
+
 		server.Stop();
 		c = Fetch(Ranking());
 		Assert.Equal("服务器数据错误", c.errText.text);
@@ -256,7 +260,11 @@ public class ServerTests : Scene, IDisposable
 		Assert.Equal("A77", e.Reward1.NumberID.text);
 		Assert.Equal("first", e.Reward1.RewardText.text);
 		Assert.False(e.Real_reward.activeSelf);
-		Assert.Equal(1, PlayerPrefs.GetInt("event_Complete"));
+		Assert.Equal(3, PlayerPrefs.GetInt("event_Complete"));
+		Click(e.CloseButton);
+		Click(etc.btnEvent);
+		RunUntil(() => e.gameObject.activeSelf);
+		Assert.False(e.Real_reward.activeSelf);
 	}
 
 	[Fact]
@@ -274,11 +282,11 @@ public class ServerTests : Scene, IDisposable
 		Assert.Equal(50, PlayerPrefs.GetInt("gold"));
 		ev.isreward = 99;
 		e.OnRealreward(null);
-		Assert.Equal(20000, player.money);
+		Assert.Equal(10000, player.money);
 		ev.isreward = 100;
 		e.OnRealreward(null);
 		Assert.Equal(new[] { 2, 2, 0, 2 }, player.items);
-		Assert.Equal(4, player.luckyPotions["DoubleScore"]);
+		Assert.Equal(2, player.luckyPotions["DoubleScore"]);
 
 		ev.isreward = 0;
 		PlayerPrefs.SetInt("Event", 1);
