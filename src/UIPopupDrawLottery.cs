@@ -668,19 +668,19 @@ public class UIPopupDrawLottery : MonoBehaviour {
 		
 		
 		List<string> lstRare = new List<string>();
-		string[] streware = ShopDatas.GetInstance().strPetList[3].Split('|');
-		for (int i = 0; i < streware.Length; i++) {
-			if(!PlayerInfo.GetInstance().IsPetUnlock(streware[i])) {
-				lstRare.Add(streware[i]);
+		string[] rarePetIds = ShopDatas.GetInstance().strPetList[3].Split('|');
+		for (int i = 0; i < rarePetIds.Length; i++) {
+			if(!PlayerInfo.GetInstance().IsPetUnlock(rarePetIds[i])) {
+				lstRare.Add(rarePetIds[i]);
 			}
 		}
 		
 		
 		List<string> lstNormal = new List<string>();
-		string[] stres = ShopDatas.GetInstance().strPetList[2].Split('|');
-		for (int i = 0; i < stres.Length; i++) {
-			if(!PlayerInfo.GetInstance().IsPetUnlock(stres[i])) {
-				lstNormal.Add(stres[i]);
+		string[] normalPetIds = ShopDatas.GetInstance().strPetList[2].Split('|');
+		for (int i = 0; i < normalPetIds.Length; i++) {
+			if(!PlayerInfo.GetInstance().IsPetUnlock(normalPetIds[i])) {
+				lstNormal.Add(normalPetIds[i]);
 			}
 		}
 		

@@ -100,9 +100,9 @@ public class UIPopup_EventPanel : MonoBehaviour
 			Reward2.GoldOBJ.SetActive(true);
 			Reward2.PropOBJ.SetActive(false);
 
-			PlayerInfo player_y = PlayerInfo.GetInstance();
-			player_y.gold += 50;
-			player_y.SaveLocalDatas();
+			PlayerInfo player = PlayerInfo.GetInstance();
+			player.gold += 50;
+			player.SaveLocalDatas();
 			UIManager.GetInstance().RefreshMyMoneyAndGold();
 			UINewShopItemSlot.GetInstance().RefreshItemNumberAndCheckBox(true);
 		}
@@ -114,9 +114,9 @@ public class UIPopup_EventPanel : MonoBehaviour
 			Reward2.GoldOBJ.SetActive(false);
 			Reward2.PropOBJ.SetActive(false);
 
-			PlayerInfo player_z = PlayerInfo.GetInstance();
-			player_z.money += 10000;
-			player_z.SaveLocalDatas();
+			PlayerInfo player = PlayerInfo.GetInstance();
+			player.money += 10000;
+			player.SaveLocalDatas();
 			UIManager.GetInstance().RefreshMyMoneyAndGold();
 			UINewShopItemSlot.GetInstance().RefreshItemNumberAndCheckBox(true);
 		}
@@ -128,10 +128,10 @@ public class UIPopup_EventPanel : MonoBehaviour
 			Reward2.GoldOBJ.SetActive(false);
 			Reward2.PropOBJ.SetActive(true);
 
-			PlayerInfo player_w = PlayerInfo.GetInstance();
-			player_w.SaveLocalDatas();
-			player_w.reserveluckyPotion = "DoubleScore";
-			player_w.BuyLockyPotionItemRhino(2 , false);
+			PlayerInfo player = PlayerInfo.GetInstance();
+			player.SaveLocalDatas();
+			player.reserveluckyPotion = "DoubleScore";
+			player.BuyLockyPotionItemRhino(2 , false);
 			PlayerInfo.GetInstance().BuyItem(0, 2 , 0, 0);
 			PlayerInfo.GetInstance().BuyItem(1, 2 , 0, 0);
 			PlayerInfo.GetInstance().BuyItem(3, 2 , 0, 0);

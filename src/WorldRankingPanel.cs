@@ -36,7 +36,7 @@ public class WorldRankingPanel : MonoBehaviour {
 	}
 	
 	//화면에 내용 보여지기전 or 다른곳으로 이동했다가 다시 돌아왔을 때, 화면을 깨끗히 정리하기 위해서
-	private void UIInfo() {
+	private void ClearRows() {
 		lblRank123[0].gameObject.SetActive(false);
 		lblRank123[1].gameObject.SetActive(false);
 		lblRank123[2].gameObject.SetActive(false);
@@ -85,8 +85,8 @@ public class WorldRankingPanel : MonoBehaviour {
 	
 	//받아온 데이터를 UI에 반영
 	public void SetInfo(string data) {
-		// UIInfo clears every row first, so nothing from an earlier, longer list stays visible.
-		UIInfo();
+		// ClearRows clears every row first, so nothing from an earlier, longer list stays visible.
+		ClearRows();
 		Debug.Log("````````````````````````````` == " + data);
 		
 		JsonData jd = new JsonData();
@@ -97,7 +97,7 @@ public class WorldRankingPanel : MonoBehaviour {
 		if(result == "1") {
 			JsonData resultData = jd["data"];
 			rankjd = resultData["rank"];
-			// With five or fewer entries only count rows are filled; the rest stay as UIInfo left
+			// With five or fewer entries only count rows are filled; the rest stay as ClearRows left
 			// them, empty and hidden. Zero entries leaves myRankPos at 0 and shows no row.
 			if(rankjd.Count <= 5) {
 				int count = rankjd.Count;
@@ -162,21 +162,21 @@ public class WorldRankingPanel : MonoBehaviour {
 				}
 				//이미지 버튼 할당
 				for(int i = 0; i < count; i++) {
-					string heroId = rankjd[i]["ridid"].ToString();
+					string rideId = rankjd[i]["ridid"].ToString();
 					// The image suffix is whatever follows the first four characters of the id.
 					// Ids of four characters or fewer fall back to the chrid check, then to the
 					// default image.
-					if(heroId.Length > 4) {
+					if(rideId.Length > 4) {
 						string evStr = string.Empty;
 						if(rankjd[i]["ridev"].ToString() == "1")
 							evStr = "_e";
-						string imgN = string.Format("ranking_btn_p{0}{1}", heroId.Substring(4), evStr);
+						string imgN = string.Format("ranking_btn_p{0}{1}", rideId.Substring(4), evStr);
 						btnSprite[i].spriteName = imgN;
 					}
 					else {
-						string petId = rankjd[i]["chrid"].ToString();
-						if(petId.Length > 4) {
-							string imgN = string.Format("ranking_btn_c{0}", petId.Substring(4));
+						string charId = rankjd[i]["chrid"].ToString();
+						if(charId.Length > 4) {
+							string imgN = string.Format("ranking_btn_c{0}", charId.Substring(4));
 							btnSprite[i].spriteName = imgN;
 						}
 						else {
@@ -265,18 +265,18 @@ public class WorldRankingPanel : MonoBehaviour {
 				}
 				//이미지 버튼 할당
 				for(int i = 0; i < 6; i++) {
-					string heroId = rankjd[i]["ridid"].ToString();
-					if(heroId.Length > 4) {
+					string rideId = rankjd[i]["ridid"].ToString();
+					if(rideId.Length > 4) {
 						string evStr = string.Empty;
 						if(rankjd[i]["ridev"].ToString() == "1")
 							evStr = "_e";
-						string imgN = string.Format("ranking_btn_p{0}{1}", heroId.Substring(4), evStr);
+						string imgN = string.Format("ranking_btn_p{0}{1}", rideId.Substring(4), evStr);
 						btnSprite[i].spriteName = imgN;
 					}
 					else {
-						string petId = rankjd[i]["chrid"].ToString();
-						if(petId.Length > 4) {
-							string imgN = string.Format("ranking_btn_c{0}", petId.Substring(4));
+						string charId = rankjd[i]["chrid"].ToString();
+						if(charId.Length > 4) {
+							string imgN = string.Format("ranking_btn_c{0}", charId.Substring(4));
 							btnSprite[i].spriteName = imgN;
 						}
 						else {
@@ -303,7 +303,7 @@ public class WorldRankingPanel : MonoBehaviour {
 			}
 		}
 		// The loading panel is hidden even when result is not "1", so the screen never stays
-		// blocked. The rows are then left empty from UIInfo.
+		// blocked. The rows are then left empty from ClearRows.
 		netLoadingPanel.SetActive(false);
 	}
 	
