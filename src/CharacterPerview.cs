@@ -185,7 +185,6 @@ public class CharacterPerview : MonoBehaviour
 	{
 		fps = fps_p;
 		motion = motion_p;
-		PlayerInfo playerInfo = PlayerInfo.GetInstance();
 		if (_vehicle == string.Empty)
 		{
 			displayPlayer.ani.Play(motion_p, 0);

@@ -108,8 +108,7 @@ public class LoadScene : MonoBehaviour
         if (PlayerPrefs.GetString("whoareyou") == "360GWB" || PlayerPrefs.GetString("whoareyou") == "YidongGD" || PlayerPrefs.GetString("whoareyou") == "Dianxin")
         {
             Debug.Log("--sendandroid");
-            string msg = AndroidManager.PURCHASE_OPEN_MOREGAME;
-            AndroidManager.Instance.sendToAndroid(msg);	//调用java 方法
+            AndroidManager.Instance.sendToAndroid(AndroidManager.PURCHASE_OPEN_MOREGAME);	//调用java 方法
         }
     }
 
@@ -133,8 +132,7 @@ public class LoadScene : MonoBehaviour
         if (PlayerPrefs.GetString("whoareyou") == "YidongGD" || PlayerPrefs.GetString("whoareyou") == "360GWB")
         {
             Debug.Log("--sendandroid");
-            string msg = AndroidManager.ANDROID_YIDONG_GD_EXIT;
-            AndroidManager.Instance.sendToAndroid(msg);	//调用java 方法
+            AndroidManager.Instance.sendToAndroid(AndroidManager.ANDROID_YIDONG_GD_EXIT);	//调用java 方法
         }
         else
         {
@@ -191,8 +189,7 @@ public class LoadScene : MonoBehaviour
         {
             if (PlayerPrefs.GetString("whoareyou") == "Baidu" || PlayerPrefs.GetString("whoareyou") == "360GWB" || PlayerPrefs.GetString("whoareyou") == "YidongGD")
             {
-                string msg = AndroidManager.ANDROID_YIDONG_GD_EXIT;
-                AndroidManager.Instance.sendToAndroid(msg);	//调用java 方法
+                AndroidManager.Instance.sendToAndroid(AndroidManager.ANDROID_YIDONG_GD_EXIT);	//调用java 方法
             }
             else
             {

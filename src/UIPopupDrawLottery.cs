@@ -335,11 +335,9 @@ public class UIPopupDrawLottery : MonoBehaviour {
 				}
 				
 				if (canBuy <= 0) {
-					if (canBuy <= 0) {
-						// 1.8 s lets the last card flip and its name appear before the buy and
-						// close buttons are enabled again.
-						Invoke ("CalCanBuy", 1.8f);
-					}
+					// 1.8 s lets the last card flip and its name appear before the buy and
+					// close buttons are enabled again.
+					Invoke ("CalCanBuy", 1.8f);
 				}
 				
 				string tmpDesImg = String.Empty;
@@ -537,7 +535,7 @@ public class UIPopupDrawLottery : MonoBehaviour {
 				
 				// The prize is written before the flip to face so it is in place when the card
 				// turns.
-				parentObj.animation.clip = parentObj.gameObject.animation.GetClip("card_rotation_toFace");
+				parentObj.animation.clip = parentObj.animation.GetClip("card_rotation_toFace");
 				parentObj.animation.Play();
 			}
 			

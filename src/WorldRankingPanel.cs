@@ -89,8 +89,7 @@ public class WorldRankingPanel : MonoBehaviour {
 		ClearRows();
 		Debug.Log("````````````````````````````` == " + data);
 		
-		JsonData jd = new JsonData();
-		jd = JsonMapper.ToObject(data);
+		JsonData jd = JsonMapper.ToObject(data);
 		// Throws if "result" is missing; only "1" fills the rows.
 		string result = jd["result"].ToString();//작업 결과 ('1' 정상처리)
 		Debug.Log("`````````````````````````````");
@@ -319,14 +318,14 @@ public class WorldRankingPanel : MonoBehaviour {
 			if(goParent.ToString() == string.Format("myWRPanel{0} (UnityEngine.GameObject)", i+1)) {
 				// Slot order is the order that wrPreviewPanel.Open expects.
 				List<string> wrInfo = new List<string>() { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty};
-				wrInfo[0] = string.Format("{0}", rankjd[i]["chrid"].ToString());
-				wrInfo[1] = string.Format("{0}", rankjd[i]["ridid"].ToString());
-				wrInfo[2] = string.Format("{0}", rankjd[i]["pt1id"].ToString());
-				wrInfo[3] = string.Format("{0}", rankjd[i]["chrlv"].ToString());
-				wrInfo[4] = string.Format("{0}", rankjd[i]["ridlv"].ToString());
-				wrInfo[5] = string.Format("{0}", rankjd[i]["ridev"].ToString());
-				wrInfo[6] = string.Format("{0}", rankjd[i]["pt2id"].ToString());
-				wrInfo[7] = string.Format("{0}", rankjd[i]["rune"].ToString());
+				wrInfo[0] = rankjd[i]["chrid"].ToString();
+				wrInfo[1] = rankjd[i]["ridid"].ToString();
+				wrInfo[2] = rankjd[i]["pt1id"].ToString();
+				wrInfo[3] = rankjd[i]["chrlv"].ToString();
+				wrInfo[4] = rankjd[i]["ridlv"].ToString();
+				wrInfo[5] = rankjd[i]["ridev"].ToString();
+				wrInfo[6] = rankjd[i]["pt2id"].ToString();
+				wrInfo[7] = rankjd[i]["rune"].ToString();
 
 				wrPreviewPanel.Open(lblPlayerName[i].text, wrInfo, rankjd[i]["score"].ToString(), rankjd[i]["dist"].ToString());
 			}

@@ -56,14 +56,12 @@ public class wrPanelConnectManager : MonoBehaviour {
             errText.text = NET_STATUS_LOADING;
             netLoadingPanel.SetActive(true);
             NewEvent newEvent = NewEvent.GetInstance();
-            string url = NewEvent.GetInstance().URL + "getwklrank?uid=" + newEvent.uid;
-            WWW www = null;
-            www = new WWW(url);
+            string url = newEvent.URL + "getwklrank?uid=" + newEvent.uid;
+            WWW www = new WWW(url);
 
-            float temTimer = 0;
             // The timer starts at zero for each request, so every call gets its own timeout
             // budget.
-            StartCoroutine(connectTest(www, temTimer));
+            StartCoroutine(connectTest(www, 0));
            
         }
     }
