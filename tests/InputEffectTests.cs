@@ -28,14 +28,14 @@ public class InputEffectTests : Scene
 	[InlineData(0f, 100f, "UP")]
 	[InlineData(60f, -100f, "DOWN")]
 	[InlineData(50f, 45f, "TAP")]
-	public void J6_OneFrameOfSwipeOrTapAfterThePress(float dx, float dy, string gesture)
+	public void OneFrameOfSwipeOrTapAfterThePress(float dx, float dy, string gesture)
 	{
 		// The press is at 0.02 s; the first frame more than 0.06 s after it is at 0.10 s.
 		Assert.Equal(new[] { gesture + "@0.10" }, Swipe(dx, dy));
 	}
 
 	[Fact]
-	public void J7_BonusParticleHomesOnTheIconThenParks()
+	public void BonusParticleHomesOnTheIconThenParks()
 	{
 		BonusParticle particle = Add<BonusParticle>("particle");
 		particle.trailRenderer = particle.gameObject.AddComponent<TrailRenderer>();
@@ -54,7 +54,7 @@ public class InputEffectTests : Scene
 	}
 
 	[Fact]
-	public void J18_AdvertisementImageTakesTheSizeGiven()
+	public void AdvertisementImageTakesTheSizeGiven()
 	{
 		AdvertisementImageDownLoader image = Add<AdvertisementImageDownLoader>("ad");
 		Assert.NotNull(image.GetComponent<UITexture>());

@@ -8,7 +8,7 @@ public class LobbyTests : Scene
 	public LobbyTests() { ui = Lobby(); }
 
 	[Fact]
-	public void J10_SettingsAreKeptAndRecordsShown()
+	public void SettingsAreKeptAndRecordsShown()
 	{
 		MainUIEffectManager effects = Add<MainUIEffectManager>("effects");
 		effects.snowEffect = new GameObject("snow");
@@ -54,7 +54,7 @@ public class LobbyTests : Scene
 	}
 
 	[Fact]
-	public void J11_EventPopupClosesTheOthersAndIsClosedWithThem()
+	public void EventPopupClosesTheOthersAndIsClosedWithThem()
 	{
 		UIPopupEvent first = Add<UIPopupEvent>("first");
 		UIPopupEvent second = Add<UIPopupEvent>("second");
@@ -67,7 +67,7 @@ public class LobbyTests : Scene
 	}
 
 	[Fact]
-	public void J13_ChallengePaysTheMapsMoneyOnce()
+	public void ChallengePaysTheMapsMoneyOnce()
 	{
 		UIPopup_challenge challenge = Add<UIPopup_challenge>("challenge");
 		challenge.lbTop = Add<UILabel>("top", challenge);
@@ -88,7 +88,7 @@ public class LobbyTests : Scene
 	}
 
 	[Fact]
-	public void J14_TipsCountTheGameAndStartIt()
+	public void TipsCountTheGameAndStartIt()
 	{
 		UIPopup_character_vehicle tips = Add<UIPopup_character_vehicle>("tips");
 		tips.btnColose = Add<UIButton>("close", tips);
@@ -105,7 +105,7 @@ public class LobbyTests : Scene
 	}
 
 	[Fact]
-	public void J15_NextMapPaysItsRewardAndStartsTheNextGame()
+	public void NextMapPaysItsRewardAndStartsTheNextGame()
 	{
 		UIPopup_unlock_next next = Add<UIPopup_unlock_next>("next");
 		next.NextButton = Add<UIButton>("next", next);

@@ -105,7 +105,7 @@ public class LotteryTests : Scene
 	}
 
 	[Fact]
-	public void J9_BuyFivePicksCreditsEachPrizeShown()
+	public void BuyFivePicksCreditsEachPrizeShown()
 	{
 		Assert.Equal("item_super_dashx1", lottery.item[0].spriteName);
 		Engine.Click(lottery.cardFace[0]);

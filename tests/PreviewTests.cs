@@ -5,7 +5,7 @@ using Xunit;
 public class PreviewTests : Scene
 {
 	[Fact]
-	public void J8_RunnerOnItsRideWithWingsPetsAndRuneStone()
+	public void RunnerOnItsRideWithWingsPetsAndRuneStone()
 	{
 		CharacterPerview p = Perview();
 		ShopDatas shop = ShopDatas.GetInstance();

@@ -98,7 +98,7 @@ public class ServerTests : Scene, IDisposable
 	}
 
 	[Fact]
-	public void J16_RankingFillsTheRowsFromTheServersReply()
+	public void RankingFillsTheRowsFromTheServersReply()
 	{
 		string uid = NewEvent.GetInstance().uid;
 		string reply = Ranking(Row(1, "A", "x", "CHAR3", "RIDE2", "1"), Row(2, "", "x", "CHAR2", "", "0"), Row(3, "C", "x", "CHAR1", "RIDE1", "0"),
@@ -158,7 +158,7 @@ public class ServerTests : Scene, IDisposable
 	}
 
 	[Fact]
-	public void J17_RowOpensThePreviewAndTheNicknameIsChanged()
+	public void RowOpensThePreviewAndTheNicknameIsChanged()
 	{
 		WorldRankingPanel p = Fetch(Ranking(Row(1, "A", "x", "CHAR3", "RIDE2", "1", "PET7"), Row(2, "B", NewEvent.GetInstance().uid, "CHAR2", "", "0"))).wrPnl;
 		Click(p.btnPlayer[0]);
@@ -230,7 +230,7 @@ public class ServerTests : Scene, IDisposable
 	private static string Event(int ano, int isreward) { return "{\"result\":\"1\",\"data\":{\"ano\":" + ano + ",\"isreward\":" + isreward + ",\"oid\":\"A77\",\"top\":[\"first\",\"second\"],\"acdate\":\"12.01-12.31\",\"ver\":\"123\",\"vertime\":\"12.10\"}}"; }
 
 	[Fact]
-	public void J12_EventButtonFillsTheEventPanel()
+	public void EventButtonFillsTheEventPanel()
 	{
 		UIPopup_EventPanel e = EventPanel();
 		UIPopupEtc etc = Etc();

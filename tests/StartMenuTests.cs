@@ -45,7 +45,7 @@ public class StartMenuTests : Scene
 	[InlineData("", "start setup about exit more")]
 	[InlineData("YidongMM", "start setup about exit")]
 	[InlineData("Rennetix_UC", "")]
-	public void J1_MenuFollowsTheChannelGroup(string channel, string shown)
+	public void MenuFollowsTheChannelGroup(string channel, string shown)
 	{
 		Connect(channel);
 		Assert.Equal(shown, Shown());
@@ -54,7 +54,7 @@ public class StartMenuTests : Scene
 	}
 
 	[Fact]
-	public void J2_StartHidesTheMenuAndShowsTheLoadOfScenePlay()
+	public void StartHidesTheMenuAndShowsTheLoadOfScenePlay()
 	{
 		Connect(string.Empty);
 		Click(menu.btnStartGame);
@@ -71,7 +71,7 @@ public class StartMenuTests : Scene
 	}
 
 	[Fact]
-	public void J3_SetupAndAboutOpenTheirPopups()
+	public void SetupAndAboutOpenTheirPopups()
 	{
 		Connect(string.Empty);
 		Click(menu.btnSetup);
@@ -83,7 +83,7 @@ public class StartMenuTests : Scene
 	}
 
 	[Fact]
-	public void J4_ExitAsksThenQuitsOrCancels()
+	public void ExitAsksThenQuitsOrCancels()
 	{
 		Connect(string.Empty);
 		Click(menu.btnExitGame);
@@ -103,7 +103,7 @@ public class StartMenuTests : Scene
 	[Theory]
 	[InlineData("YidongGD", 1)]
 	[InlineData("Baidu", 0)]
-	public void J4_ListedChannelsHandTheExitToAndroid(string channel, int byButton)
+	public void ListedChannelsHandTheExitToAndroid(string channel, int byButton)
 	{
 		Connect(channel);
 		Click(menu.btnExitGame);
@@ -118,7 +118,7 @@ public class StartMenuTests : Scene
 	[Theory]
 	[InlineData("Dianxin", 1)]
 	[InlineData("", 0)]
-	public void J5_MoreGamesGoesToAndroidForTheListedChannels(string channel, int calls)
+	public void MoreGamesGoesToAndroidForTheListedChannels(string channel, int calls)
 	{
 		Connect(channel);
 		Click(menu.btnMoreGame);
