@@ -189,7 +189,7 @@ public class UIPopupDrawLottery : MonoBehaviour {
 			}
 			// The 0.3 s wait lets the flip-to-back clips finish before the shuffle animation
 			// starts.
-			Invoke("step1_0" ,0.3f);
+			Invoke("ShuffleForOne" ,0.3f);
 		}
 		
 		
@@ -199,16 +199,16 @@ public class UIPopupDrawLottery : MonoBehaviour {
 	
 	
 	
-	void step1_0(){
+	void ShuffleForOne(){
 		AllCard.animation.Play();
-		// 1.5 s covers the shuffle; flips are not allowed until step1_1 clears the lock.
-		Invoke("step1_1" , 1.5f);
+		// 1.5 s covers the shuffle; flips are not allowed until EndShuffleForOne clears the lock.
+		Invoke("EndShuffleForOne" , 1.5f);
 	}
 	
 	
 	
 	
-	void step1_1(){
+	void EndShuffleForOne(){
 		locker = false;
 		canBuy = 1;
 		for(int i=0; i<8; i++ ){
@@ -256,7 +256,7 @@ public class UIPopupDrawLottery : MonoBehaviour {
 					objCard[i].animation.Play();
 				}
 			}
-			Invoke("step2_0" ,0.3f);
+			Invoke("ShuffleForFive" ,0.3f);
 		}
 		
 		
@@ -266,15 +266,15 @@ public class UIPopupDrawLottery : MonoBehaviour {
 	
 	
 	
-	void step2_0(){
+	void ShuffleForFive(){
 		AllCard.animation.Play();
-		Invoke("step2_1" , 1.5f);
+		Invoke("EndShuffleForFive" , 1.5f);
 	}
 	
 	
 	
 	
-	void step2_1(){
+	void EndShuffleForFive(){
 		locker = false;
 		canBuy = 5;
 		for(int i=0; i<8; i++ ){
